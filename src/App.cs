@@ -310,7 +310,6 @@ class QandA : Form
     private void OnExplainClick(object sender, EventArgs e)
     {
         MessageBox.Show(curExplanationText, "Explanation", MessageBoxButtons.OK, MessageBoxIcon.Information);
-        radioA.BackColor = cDefault;
     }
 
     // handle the click event on the button to close the window...
