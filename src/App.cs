@@ -567,10 +567,10 @@ class QandA : Form
     {
         // For example, "(correct)Paris" is shown as "Paris". Text without the prefix is returned
         // unchanged.
-        string incorrectString = "(correct)";
-        if (s.StartsWith(incorrectString))
+        string correctString = "(correct)";
+        if (s.StartsWith(correctString))
         {
-            s = s.Substring(incorrectString.Length, s.Length - incorrectString.Length);
+            s = s.Substring(correctString.Length, s.Length - correctString.Length);
         }
         return s;
     }
