@@ -740,7 +740,7 @@ class QandA : Form
         }
         else if (ALquestionType[curQuestion].ToString() == "5-multi")
         {
-            PickSlot(5); ;
+            PickSlot(5);
             checkA.Location = new Point(115, locA);
             checkB.Location = new Point(115, locB);
             checkC.Location = new Point(115, locC);
@@ -749,7 +749,7 @@ class QandA : Form
         }
         else if (ALquestionType[curQuestion].ToString() == "t-f")
         {
-            PickSlot(2); ;
+            PickSlot(2);
             radioA.Location = new Point(115, locA);
             radioB.Location = new Point(115, locB);
         }
